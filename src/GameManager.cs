@@ -1,0 +1,190 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+public class GameManager : MonoBehaviour {
+	
+	/*--------PUBLIC FIELDS--------*/
+	public static GameManager instance;
+	public PhysicsMaterial2D tempIce;
+
+	internal ArrayList listShape;
+
+	/*--------PRIVATE FIELDS--------*/
+	private float tempTime, waitTime;
+	private float maxTime = 1f;
+	private Vector3 startPos, endPos;
+
+	/*--------PUBLIC FIELDS--------*/
+	public bool isLive;
+	public GameObject tempCutEffect;
+	public GameObject[] tempLevel;
+	
+
+	/*--------CONSTUCTOR--------*/
+	public GameManager() {
+
+	}
+
+	/*--------EVENTS--------*/
+	void Awake() {
+		// Fresh list each scene; shapes register here and the catch zone removes them when caught.
+		instance = this;
+		listShape = new ArrayList();
+		if(Constant.AD_COUNT <= 0) Ads.instance.RequestInterstitial();
+		SetData();
+	}
+
+	/// <summary>
+	/// Resets per-level state; TOTAL_AREA starts at zero, and Constant.GOAL_ACHIVE divides by it.
+	/// </summary>
+	internal void SetData() {
+		Constant.FLAG_PAUSE = false;
+		Constant.TOTAL_AREA = 0f;
+		Constant.GAME_STATUS = Constant.STATUS_START;
+		Constant.GOAL_ACHIVE = 0f;
+		Constant.SHOT_USE = 0;
+
+		// The tutorial always plays level 0's shot and goal limits.
+		if(Constant.MODE == Constant.MODE_HELP) {
+			Constant.GOAL_MAX = Constant.LEVEL_GOAL[0];
+			Constant.SHOT_MAX = Constant.LEVEL_SHOT[0];
+		}
+		else {
+			Constant.GOAL_MAX = Constant.LEVEL_GOAL[Constant.CURRENT_LEVEL];
+			Constant.SHOT_MAX = Constant.LEVEL_SHOT[Constant.CURRENT_LEVEL];
+		}
+	}
+
+	void Start() {
+		if(Constant.MODE == Constant.MODE_HELP) {
+			InitHelp();
+		}
+		else {
+			InitLevel();
+		}
+	}	
+
+	internal void InitLevel() {
+		// When isLive is false no level prefab is spawned here, but the HUD is still filled in.
+		if(isLive) {
+			GameObject tempLevelPart = (GameObject) Instantiate(tempLevel[Constant.CURRENT_LEVEL], Vector3.zero, Quaternion.identity);
+		}
+		GamePlayUI.instance.SetLevel();
+		GamePlayUI.instance.SetGoal();
+		GamePlayUI.instance.SetShot();
+	}
+
+	internal void InitHelp() {
+		GameObject tempLevelPart = (GameObject) Instantiate(tempLevel[0], Vector3.zero, Quaternion.identity);
+		GamePlayUI.instance.SetLevel();
+		GamePlayUI.instance.SetGoal();
+		GamePlayUI.instance.SetShot();
+	}
+
+	/// <summary>
+	/// Shoelace formula over the collider's local points, e.g. a 2 by 2 square gives 4; sign
+	/// follows winding order and collider scale is not applied.
+	/// </summary>
+	internal float AreaOfPolygon(Transform obj) {
+		float area = 0.0f;
+		Vector2 p1, p2;
+		PolygonCollider2D v = obj.GetComponent<PolygonCollider2D>();
+
+		Vector2[] vertices = v.points;
+		for(int i = 0; i < vertices.Length; i++) {
+			p1 = vertices[i];
+			p2 = vertices[(i + 1) % vertices.Length];
+			area = area + p1.x * p2.y;
+			area = area - p1.y * p2.x;
+		}
+		area = area / 2.0f;
+			
+		return area;
+	}
+
+	void Update() {
+
+		if(Constant.GAME_STATUS == Constant.STATUS_START) {
+			// maxTime is the cut effect's travel time in seconds, 0.2 once a cut is set.
+			tempTime = tempTime + Time.deltaTime / maxTime;
+			tempCutEffect.transform.position = Vector3.Lerp(startPos, endPos, tempTime);
+			// Exact equality holds once Lerp clamps at t = 1, so the effect hides 0.2 s after
+			// arriving.
+			if(tempCutEffect.transform.position.Equals(endPos)) {
+				Invoke("OffCut", 0.2f);
+			}
+			CheckLevelFailed();
+		}
+	}
+
+	void OffCut() {
+		tempCutEffect.SetActive(false);
+	}
+
+	internal void SetCutEffect(Vector3 start, Vector3 end) {
+		// A new cut cancels a pending hide from the previous one.
+		CancelInvoke("OffCut");
+		tempTime = 0f;
+		startPos = start;
+		maxTime = 0.2f;
+		endPos = end;
+		tempCutEffect.SetActive(true);
+	}
+
+	void CheckLevelFailed() {
+		bool check = false;
+		if(Constant.GOAL_ACHIVE < Constant.GOAL_MAX) {
+			// Loss is only judged after the last shot, once shapes stay still for 2 seconds in a
+			// row.
+			if(Constant.SHOT_USE == Constant.SHOT_MAX) {
+				check = CheckMovement();
+				if(check) {
+					waitTime = waitTime + Time.deltaTime;
+				}
+				else {
+					waitTime = 0f;
+				}
+				if(waitTime >= 2f) {
+					Constant.GAME_STATUS = Constant.STATUS_LOSS;
+					GamePlayUI.instance.SetResult();
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Speeds are truncated to int, so anything under 1 unit per second per axis counts as still.
+	/// </summary>
+	bool CheckMovement() {
+		bool result = true;
+		int total = 0;
+		// An empty list reports movement, so the loss timer never runs.
+		if(listShape.Count == 0) {
+			return false;
+		}
+		for(int i = 0; i < listShape.Count; i++){
+			Transform temp = (Transform) listShape[i];
+
+			if(temp != null) {
+				total = (int) Mathf.Abs(temp.GetComponent<Rigidbody2D>().velocity.x) + (int) Mathf.Abs(temp.GetComponent<Rigidbody2D>().velocity.y);
+				if(total > 0) {
+					result = false;
+				}
+				else {	
+					result = true;
+				}
+			}
+		}
+		return result;
+	}
+
+	void OnApplicationPause(bool pauseState) {
+		// On resume, pause the game unless this is the first-time flow.
+		if(!pauseState) {
+			if(!Constant.FLAG_FIRST) {
+				GamePlayUI.instance.BtnPause();
+			}
+		}
+	}
+}
