@@ -29,6 +29,18 @@ public class HomeEvent : MonoBehaviour {
 		Ads.instance.RequestBanner();
 	}
 
+	void Update() {
+		// The back key closes the settings popup first, else opens or closes the exit popup.
+		if(Input.GetKeyDown(KeyCode.Escape)) {
+			if(Constant.FLAF_SETTING) {
+				BtnSettingCross();
+			}
+			else {
+				ExitPopup(!Constant.FLAG_EXIT);
+			}
+		}
+	}
+
 	/*--------PRIVATE METHODS--------*/
 	void SoundLogic() {
 		if(UserRecord.GetSound() == 0) {
