@@ -69,6 +69,7 @@ public class GameManager : MonoBehaviour {
 		// When isLive is false no level prefab is spawned here, but the HUD is still filled in.
 		if(isLive) {
 			GameObject tempLevelPart = (GameObject) Instantiate(tempLevel[Constant.CURRENT_LEVEL], Vector3.zero, Quaternion.identity);
+			AddShapes(tempLevelPart);
 		}
 		GamePlayUI.instance.SetLevel();
 		GamePlayUI.instance.SetGoal();
@@ -77,9 +78,24 @@ public class GameManager : MonoBehaviour {
 
 	internal void InitHelp() {
 		GameObject tempLevelPart = (GameObject) Instantiate(tempLevel[0], Vector3.zero, Quaternion.identity);
+		AddShapes(tempLevelPart);
 		GamePlayUI.instance.SetLevel();
 		GamePlayUI.instance.SetGoal();
 		GamePlayUI.instance.SetShot();
+	}
+
+	/// <summary>
+	/// Registers the level's GREEN, RED and YELLOW shapes; the green ones make up TOTAL_AREA.
+	/// </summary>
+	void AddShapes(GameObject tempLevelPart) {
+		foreach(Transform shape in tempLevelPart.transform) {
+			if(shape.tag.Equals("GREEN") || shape.tag.Equals("RED") || shape.tag.Equals("YELLOW")) {
+				listShape.Add(shape);
+			}
+			if(shape.tag.Equals("GREEN")) {
+				Constant.TOTAL_AREA = Constant.TOTAL_AREA + AreaOfPolygon(shape);
+			}
+		}
 	}
 
 	/// <summary>
@@ -170,9 +186,6 @@ public class GameManager : MonoBehaviour {
 				total = (int) Mathf.Abs(temp.GetComponent<Rigidbody2D>().velocity.x) + (int) Mathf.Abs(temp.GetComponent<Rigidbody2D>().velocity.y);
 				if(total > 0) {
 					result = false;
-				}
-				else {	
-					result = true;
 				}
 			}
 		}
