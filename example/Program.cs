@@ -30,8 +30,8 @@ public static class Host {
 		Engine.Reset();
 		Engine.scenes["Home"] = Home;
 		Engine.scenes["Level"] = Level;
-		Engine.scenes["Main"] = () => Main(false);
-		Engine.scenes["Help"] = () => Main(true);
+		Engine.scenes["Main"] = () => Game(false);
+		Engine.scenes["Help"] = () => Game(true);
 		Engine.scenes["About"] = Common;
 		Application.LoadLevel(scene);
 		Engine.Frame(FRAME);
@@ -78,7 +78,7 @@ public static class Host {
 			break;
 		case "leave 0":
 		case "return 0":
-			Object.FindObjectsOfType<MonoBehaviour>().ToList().ForEach(b => b.gameObject.SendMessage("OnApplicationPause", w[0] == "leave"));
+			Object.FindObjectsOfType<MonoBehaviour>().ToList().ForEach(b => b.Call("OnApplicationPause", w[0] == "leave"));
 			break;
 		default:
 			return USAGE;
@@ -231,7 +231,7 @@ public static class Host {
 		return part;
 	}
 
-	static void Main(bool help) {
+	static void Game(bool help) {
 		Common();
 		Transform canvas = Make("Canvas", null).transform;
 		GameManager game = Make("GameManager", null).AddComponent<GameManager>();
