@@ -255,10 +255,7 @@ namespace UnityEngine {
 						continue;
 					}
 					Wake(b.gameObject);
-					if(!b.started) {
-						b.started = true;
-						b.Call("Start");
-					}
+					Begin(b);
 					if(step == "Update") {
 						b.Call("Update");
 					}
@@ -288,10 +285,16 @@ namespace UnityEngine {
 			List<GameObject> built = objects.Skip(first).ToList();
 			built.ForEach(Wake);
 			foreach(MonoBehaviour b in built.SelectMany(g => g.components.OfType<MonoBehaviour>())) {
-				if(b.awoken && !b.destroyed && b.enabled && !b.started) {
-					b.started = true;
-					b.Call("Start");
+				if(b.awoken && !b.destroyed && b.enabled) {
+					Begin(b);
 				}
+			}
+		}
+
+		static void Begin(MonoBehaviour b) {
+			if(!b.started) {
+				b.started = true;
+				b.Call("Start");
 			}
 		}
 

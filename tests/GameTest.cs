@@ -19,6 +19,13 @@ public abstract class GameTest {
 		Application.quit = false;
 	}
 
+	// Swipes where no shape is: each swipe only uses a shot.
+	protected static void Miss(int shots) {
+		for(int i = 0; i < shots; i++) {
+			Host.Do("swipe 0 5 1 5");
+		}
+	}
+
 	// Cuts the green square in two and catches both halves, which wins the level with 3 stars.
 	protected static string Win() {
 		Host.Do("swipe -4 3 -4 -3");

@@ -38,9 +38,7 @@ public class GameTests : GameTest {
 		Assert.Contains("SHOT : 0 /3", Host.Do("swipe -4 3 -4 -3"));
 		Host.Do("tap Resume");
 		Host.Do("wait 0.2");
-		Host.Do("swipe 0 5 1 5");
-		Host.Do("swipe 0 5 1 5");
-		Host.Do("swipe 0 5 1 5");
+		Miss(3);
 		string none = Host.Do("swipe -4 3 -4 -3");
 		Assert.Contains("SHOT : 3 /3", none);
 		Assert.DoesNotContain("shape 3", none);
@@ -69,16 +67,13 @@ public class GameTests : GameTest {
 	public void FewerUnusedShotsGiveFewerStarsAndTheLastLevelShowsRate() {
 		Constant.CURRENT_LEVEL = 59;
 		Host.Start("Main");
-		Host.Do("swipe 0 5 1 5");
-		Host.Do("swipe 0 5 1 5");
+		Miss(2);
 		string won = Win();
 		Assert.Contains("Rate Restart", won);
 		Assert.DoesNotContain("Next", won);
 		Assert.Equal(2, UserRecord.GetStar(59));
 		Host.Do("tap Restart");
-		Host.Do("swipe 0 5 1 5");
-		Host.Do("swipe 0 5 1 5");
-		Host.Do("swipe 0 5 1 5");
+		Miss(3);
 		Win();
 		Assert.Equal(1, UserRecord.GetStar(59));
 	}
@@ -95,9 +90,7 @@ public class GameTests : GameTest {
 	[Fact]
 	public void AfterTheLastShotStillShapesLoseInTwoSecondsButAMovingOneHoldsItOff() {
 		Host.Start("Main");
-		Host.Do("swipe 0 5 1 5");
-		Host.Do("swipe 0 5 1 5");
-		Host.Do("swipe 0 5 1 5");
+		Miss(3);
 		Rigidbody2D falling = ((Transform) GameManager.instance.listShape[0]).GetComponent<Rigidbody2D>();
 		falling.velocity = new Vector2(0f, -3f);
 		Assert.Contains("showing: \n", Host.Do("wait 3"));
