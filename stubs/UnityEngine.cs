@@ -52,16 +52,13 @@ namespace UnityEngine {
 		public override bool Equals(object o) => base.Equals(o);
 		public override int GetHashCode() => base.GetHashCode();
 
+		// The game destroys whole GameObjects only: each goes with its children and components.
 		public static void Destroy(Object o) {
-			if(o is GameObject go) {
-				go.transform.SetParent(null);
-				foreach(GameObject g in go.Tree()) {
-					g.destroyed = true;
-					g.components.ForEach(c => c.destroyed = true);
-				}
-			}
-			else {
-				o.destroyed = true;
+			GameObject go = (GameObject) o;
+			go.transform.SetParent(null);
+			foreach(GameObject g in go.Tree()) {
+				g.destroyed = true;
+				g.components.ForEach(c => c.destroyed = true);
 			}
 		}
 
@@ -327,13 +324,12 @@ namespace UnityEngine {
 
 	// Set by the host for one frame.
 	public static class Input {
-		public static bool mouseDown, mouseHeld, mouseUp, escape;
+		public static bool mouseDown, mouseUp, escape;
 		public static Vector3 mousePosition;
 		public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-		public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
 		public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
 		public static bool GetKeyDown(KeyCode key) => key == KeyCode.Escape && escape;
-		internal static void Clear() => mouseDown = mouseHeld = mouseUp = escape = false;
+		internal static void Clear() => mouseDown = mouseUp = escape = false;
 	}
 
 	// The host's points are world points.
