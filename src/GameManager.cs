@@ -125,9 +125,8 @@ public class GameManager : MonoBehaviour {
 			// maxTime is the cut effect's travel time in seconds, 0.2 once a cut is set.
 			tempTime = tempTime + Time.deltaTime / maxTime;
 			tempCutEffect.transform.position = Vector3.Lerp(startPos, endPos, tempTime);
-			// Exact equality holds once Lerp clamps at t = 1, so the effect hides 0.2 s after
-			// arriving.
-			if(tempCutEffect.transform.position.Equals(endPos)) {
+			// Lerp clamps at t = 1, where the effect has arrived; it hides 0.2 s after arriving.
+			if(tempTime >= 1f) {
 				Invoke("OffCut", 0.2f);
 			}
 			CheckLevelFailed();
