@@ -192,9 +192,9 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void OnApplicationPause(bool pauseState) {
-		// On resume, pause the game unless this is the first-time flow.
+		// On resume, pause a level that is still playing, unless this is the first-time flow.
 		if(!pauseState) {
-			if(!Constant.FLAG_FIRST) {
+			if(!Constant.FLAG_FIRST && Constant.GAME_STATUS == Constant.STATUS_START) {
 				GamePlayUI.instance.BtnPause();
 			}
 		}

@@ -114,6 +114,10 @@ public class GameTests : GameTest {
 		Host.Start("Main");
 		Host.Do("tap Pause");
 		Assert.StartsWith("[Home]", Host.Do("tap Home"));
+		Host.Start("Main");
+		Host.Do("catch 1");
+		Host.Do("leave");
+		Assert.Contains("showing: Loss\n", Host.Do("return"));
 		Constant.MODE = Constant.MODE_HELP;
 		Constant.FLAG_FIRST = true;
 		Host.Start("Help");
