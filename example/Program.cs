@@ -102,7 +102,7 @@ public static class Host {
 		o.Append("\n buttons: " + string.Join(" ", Object.FindObjectsOfType<Button>().Where(b => b.enabled && !char.IsDigit(b.gameObject.name[0]))
 			.Select(b => b.gameObject.name + (b.transform.childCount > 1 ? (b.transform.GetChild(1).gameObject.activeSelf ? ":on" : ":off") : ""))));
 		if(LevelEvent.instance != null) {
-			o.Append("\n levels, page " + (ScrollSnapRect.instnace.currentPage + 1) + ": ");
+			o.Append("\n levels, page " + (ScrollSnapRect.instance.currentPage + 1) + ": ");
 			o.Append(string.Join(" ", LevelEvent.instance.tempLevel.Select(t => t.GetChild(0).gameObject.activeSelf ? "#" :
 				t.GetChild(4).GetComponent<Text>().text + new string('*', Enumerable.Range(1, 3).Count(i => t.GetChild(i).GetComponent<Image>().sprite != null)))));
 		}

@@ -32,7 +32,7 @@ public class BaseCollider : MonoBehaviour {
 				temp = temp + GameManager.instance.AreaOfPolygon(other.transform);
 				// Running total as a percent of the level's area, e.g. 3 caught of 12 total gives
 				// 25.
-				Constant.GOAL_ACHIVE = (100f * temp) / Constant.TOTAL_AREA;
+				Constant.GOAL_ACHIEVED = (100f * temp) / Constant.TOTAL_AREA;
 				GamePlayUI.instance.SetGoal();
 				// Drop the transform before destroying it so the stillness check never walks a
 				// destroyed entry.
@@ -44,7 +44,7 @@ public class BaseCollider : MonoBehaviour {
 		}	
 		if(other.transform.tag.Equals("GREEN")) {
 			temp = temp + GameManager.instance.AreaOfPolygon(other.transform);
-			Constant.GOAL_ACHIVE = (100f * temp) / Constant.TOTAL_AREA;
+			Constant.GOAL_ACHIEVED = (100f * temp) / Constant.TOTAL_AREA;
 			GamePlayUI.instance.SetGoal();
 			GameManager.instance.listShape.Remove(other.transform);
 			Destroy(other.gameObject);

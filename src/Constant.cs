@@ -30,8 +30,8 @@ public class Constant : MonoBehaviour {
 	public static int SHOT_MAX = 0;
 	public static int SHOT_USE = 0;
 	public static int GOAL_MAX = 0;
-	public static float GOAL_ACHIVE = 0f;
-	public static bool FLAG_PAUSE, FLAF_SETTING, FLAG_EXIT, FLAG_FIRST, FLAG_UI;
+	public static float GOAL_ACHIEVED = 0f;
+	public static bool FLAG_PAUSE, FLAG_SETTING, FLAG_EXIT, FLAG_FIRST, FLAG_UI;
 	/// <summary>
 	/// One entry per level, indexed by CURRENT_LEVEL, so both tables must keep exactly 60 entries
 	/// in level order.

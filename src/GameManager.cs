@@ -36,13 +36,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Resets per-level state; TOTAL_AREA starts at zero, and Constant.GOAL_ACHIVE divides by it.
+	/// Resets per-level state; TOTAL_AREA starts at zero, and Constant.GOAL_ACHIEVED divides by it.
 	/// </summary>
 	internal void SetData() {
 		Constant.FLAG_PAUSE = false;
 		Constant.TOTAL_AREA = 0f;
 		Constant.GAME_STATUS = Constant.STATUS_START;
-		Constant.GOAL_ACHIVE = 0f;
+		Constant.GOAL_ACHIEVED = 0f;
 		Constant.SHOT_USE = 0;
 
 		// The tutorial always plays level 0's shot and goal limits.
@@ -149,7 +149,7 @@ public class GameManager : MonoBehaviour {
 
 	void CheckLevelFailed() {
 		bool check = false;
-		if(Constant.GOAL_ACHIVE < Constant.GOAL_MAX) {
+		if(Constant.GOAL_ACHIEVED < Constant.GOAL_MAX) {
 			// Loss is only judged after the last shot, once shapes stay still for 2 seconds in a
 			// row.
 			if(Constant.SHOT_USE == Constant.SHOT_MAX) {

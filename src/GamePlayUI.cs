@@ -103,15 +103,15 @@ public class GamePlayUI : MonoBehaviour {
 
 	internal void SetGoal() {
 		// Rounded to two decimals and capped at 100 before display.
-		Constant.GOAL_ACHIVE = Mathf.Round(Constant.GOAL_ACHIVE * 100f) / 100f;
-		if(Constant.GOAL_ACHIVE > 100f) {
-			Constant.GOAL_ACHIVE = 100f;
+		Constant.GOAL_ACHIEVED = Mathf.Round(Constant.GOAL_ACHIEVED * 100f) / 100f;
+		if(Constant.GOAL_ACHIEVED > 100f) {
+			Constant.GOAL_ACHIEVED = 100f;
 		}
-		textHUD[1].text = "GOAL : " + Constant.GOAL_ACHIVE + " /" + Constant.GOAL_MAX;
+		textHUD[1].text = "GOAL : " + Constant.GOAL_ACHIEVED + " /" + Constant.GOAL_MAX;
 		if(Constant.GAME_STATUS == Constant.STATUS_START) {
 			// Allows half a percent of slack, e.g. 99.5 passes a goal of 100; the help mode never
 			// wins here.
-			if(Constant.GOAL_ACHIVE >= (Constant.GOAL_MAX - 0.5f)) {
+			if(Constant.GOAL_ACHIEVED >= (Constant.GOAL_MAX - 0.5f)) {
 				textHUD[1].text = "GOAL : " + Constant.GOAL_MAX + " /" + Constant.GOAL_MAX;
 				if(Constant.MODE != Constant.MODE_HELP) {
 					Constant.GAME_STATUS = Constant.STATUS_WON;

@@ -32,7 +32,7 @@ public class HomeEvent : MonoBehaviour {
 	void Update() {
 		// The back key closes the settings popup first, else opens or closes the exit popup.
 		if(Input.GetKeyDown(KeyCode.Escape)) {
-			if(Constant.FLAF_SETTING) {
+			if(Constant.FLAG_SETTING) {
 				BtnSettingCross();
 			}
 			else {
@@ -79,13 +79,13 @@ public class HomeEvent : MonoBehaviour {
 
 	public void BtnPlay() {
 		// The banner is removed before leaving home for any scene.
-		Ads.instance.DestoryBanner();
+		Ads.instance.DestroyBanner();
 		Sound.instance.PlaySfx(Sound.instance.audioBtnTap);
 		Application.LoadLevel("Level");
 	}
 
 	public void BtnHelp() {
-		Ads.instance.DestoryBanner();
+		Ads.instance.DestroyBanner();
 		// Mode 1 is MODE_HELP.
 		Constant.MODE = 1;
 		Sound.instance.PlaySfx(Sound.instance.audioBtnTap);
@@ -94,15 +94,15 @@ public class HomeEvent : MonoBehaviour {
 
 	public void BtnSetting() {
 		Sound.instance.PlaySfx(Sound.instance.audioBtnTap);
-		// FLAF_SETTING records that the settings popup is open.
-		Constant.FLAF_SETTING = true;
+		// FLAG_SETTING records that the settings popup is open.
+		Constant.FLAG_SETTING = true;
 		tempScreen.SetActive(true);
 		tempSetting.SetActive(true);
 	}
 
 	public void BtnSettingCross() {
 		Sound.instance.PlaySfx(Sound.instance.audioBtnTap);
-		Constant.FLAF_SETTING = false;
+		Constant.FLAG_SETTING = false;
 		tempScreen.SetActive(false);
 		tempSetting.SetActive(false);
 	}
@@ -147,7 +147,7 @@ public class HomeEvent : MonoBehaviour {
 	}
 
 	public void BtnAbout() {
-		Ads.instance.DestoryBanner();
+		Ads.instance.DestroyBanner();
 		Sound.instance.PlaySfx(Sound.instance.audioBtnTap);
 		Application.LoadLevel("About");
 	}

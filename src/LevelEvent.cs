@@ -63,16 +63,16 @@ public class LevelEvent : MonoBehaviour {
 	private void SetPage() {
 		// Fifteen levels per page, e.g. index 20 opens page 1.
 		if(Constant.CURRENT_LEVEL >= 0 && Constant.CURRENT_LEVEL < 15) {
-			ScrollSnapRect.instnace.SetPage(0);
+			ScrollSnapRect.instance.SetPage(0);
 		}
 		else if(Constant.CURRENT_LEVEL >= 15 && Constant.CURRENT_LEVEL < 30) {
-			ScrollSnapRect.instnace.SetPage(1);
+			ScrollSnapRect.instance.SetPage(1);
 		}
 		else if(Constant.CURRENT_LEVEL >= 30 && Constant.CURRENT_LEVEL < 45) {
-			ScrollSnapRect.instnace.SetPage(2);
+			ScrollSnapRect.instance.SetPage(2);
 		}
 		else if(Constant.CURRENT_LEVEL >= 45 && Constant.CURRENT_LEVEL < 60) {
-			ScrollSnapRect.instnace.SetPage(3);
+			ScrollSnapRect.instance.SetPage(3);
 		}
 	}
 

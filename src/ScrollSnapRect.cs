@@ -6,7 +6,7 @@ using UnityEngine;
 public class ScrollSnapRect : MonoBehaviour {
 
 	/*--------PUBLIC FIELDS--------*/
-	public static ScrollSnapRect instnace;
+	public static ScrollSnapRect instance;
 	public Transform content;
 	public float pageWidth;
 	public int currentPage;
@@ -14,7 +14,7 @@ public class ScrollSnapRect : MonoBehaviour {
 
 	/*--------EVENTS--------*/
 	void Awake() {
-		instnace = this;
+		instance = this;
 	}
 
 	/*--------PUBLIC METHODS--------*/

@@ -10,7 +10,7 @@ public class Ads {
 		bannerUp = true;
 	}
 
-	public void DestoryBanner() {
+	public void DestroyBanner() {
 		bannerUp = false;
 	}
 

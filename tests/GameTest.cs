@@ -14,7 +14,7 @@ public abstract class GameTest {
 		Constant.CURRENT_LEVEL = 0;
 		Constant.RATE_COUNT = 10;
 		Constant.AD_COUNT = 3;
-		Constant.FLAG_FIRST = Constant.FLAF_SETTING = Constant.FLAG_EXIT = false;
+		Constant.FLAG_FIRST = Constant.FLAG_SETTING = Constant.FLAG_EXIT = false;
 		Ads.instance = new Ads();
 		Application.quit = false;
 	}
