@@ -27,7 +27,7 @@ public class BaseCollider : MonoBehaviour {
 	void OnCollisionEnter2D(Collision2D other) {
 		// In help mode green pieces still count toward the goal, but red and yellow hits are
 		// ignored and the tutorial scene reloads a second after each catch.
-		if(Constant.MODE == 1) {
+		if(Constant.MODE == Constant.MODE_HELP) {
 			if(other.transform.tag.Equals("GREEN")) {
 				temp = temp + GameManager.instance.AreaOfPolygon(other.transform);
 				// Running total as a percent of the level's area, e.g. 3 caught of 12 total gives

@@ -62,7 +62,7 @@ public class Help : MonoBehaviour {
 
 	public void BtnHome() {
 		Sound.instance.PlaySfx(Sound.instance.audioBtnTap);
-		Constant.MODE = 0;
+		Constant.MODE = Constant.MODE_GAME;
 		Application.LoadLevel("Home");
 	}
 
@@ -71,7 +71,7 @@ public class Help : MonoBehaviour {
 		// Help step 1 marks the tutorial seen and starts the level hint sequence.
 		UserRecord.SetHelp(1);
 		Constant.FLAG_FIRST = false;
-		Constant.MODE = 0;
+		Constant.MODE = Constant.MODE_GAME;
 		Constant.CURRENT_LEVEL = 0;
 		Application.LoadLevel("Main");
 	}

@@ -86,8 +86,7 @@ public class HomeEvent : MonoBehaviour {
 
 	public void BtnHelp() {
 		Ads.instance.DestroyBanner();
-		// Mode 1 is MODE_HELP.
-		Constant.MODE = 1;
+		Constant.MODE = Constant.MODE_HELP;
 		Sound.instance.PlaySfx(Sound.instance.audioBtnTap);
 		Application.LoadLevel("Help");
 	}

@@ -80,7 +80,7 @@ public class LevelEvent : MonoBehaviour {
 		Sound.instance.PlaySfx(Sound.instance.audioBtnTap);
 		// Until the tutorial is seen any level button starts it first.
 		if(UserRecord.GetHelp() == 0) {
-			Constant.MODE = 1;
+			Constant.MODE = Constant.MODE_HELP;
 			Constant.FLAG_FIRST = true;
 			Application.LoadLevel("Help");
 		}
