@@ -8,7 +8,7 @@ using System;
 public class BaseCollider : MonoBehaviour {
 
 	/*--------PRIVATE FIELDS--------*/
-	private float temp;
+	private float caughtArea;
 
 
 	/*--------CONSTUCTOR--------*/
@@ -29,10 +29,10 @@ public class BaseCollider : MonoBehaviour {
 		// ignored and the tutorial scene reloads a second after each catch.
 		if(Constant.MODE == Constant.MODE_HELP) {
 			if(other.transform.tag.Equals("GREEN")) {
-				temp = temp + GameManager.instance.AreaOfPolygon(other.transform);
+				caughtArea = caughtArea + GameManager.instance.AreaOfPolygon(other.transform);
 				// Running total as a percent of the level's area, e.g. 3 caught of 12 total gives
 				// 25.
-				Constant.GOAL_ACHIEVED = (100f * temp) / Constant.TOTAL_AREA;
+				Constant.GOAL_ACHIEVED = (100f * caughtArea) / Constant.TOTAL_AREA;
 				GamePlayUI.instance.SetGoal();
 				// Drop the transform before destroying it so the stillness check never walks a
 				// destroyed entry.
@@ -43,8 +43,8 @@ public class BaseCollider : MonoBehaviour {
 			return;
 		}	
 		if(other.transform.tag.Equals("GREEN")) {
-			temp = temp + GameManager.instance.AreaOfPolygon(other.transform);
-			Constant.GOAL_ACHIEVED = (100f * temp) / Constant.TOTAL_AREA;
+			caughtArea = caughtArea + GameManager.instance.AreaOfPolygon(other.transform);
+			Constant.GOAL_ACHIEVED = (100f * caughtArea) / Constant.TOTAL_AREA;
 			GamePlayUI.instance.SetGoal();
 			GameManager.instance.listShape.Remove(other.transform);
 			Destroy(other.gameObject);

@@ -11,7 +11,7 @@ public class GameManager : MonoBehaviour {
 	internal ArrayList listShape;
 
 	/*--------PRIVATE FIELDS--------*/
-	private float tempTime, waitTime;
+	private float cutProgress, waitTime;
 	private float maxTime = 1f;
 	private Vector3 startPos, endPos;
 
@@ -68,8 +68,8 @@ public class GameManager : MonoBehaviour {
 	internal void InitLevel() {
 		// When isLive is false no level prefab is spawned here, but the HUD is still filled in.
 		if(isLive) {
-			GameObject tempLevelPart = (GameObject) Instantiate(tempLevel[Constant.CURRENT_LEVEL], Vector3.zero, Quaternion.identity);
-			AddShapes(tempLevelPart);
+			GameObject levelPart = (GameObject) Instantiate(tempLevel[Constant.CURRENT_LEVEL], Vector3.zero, Quaternion.identity);
+			AddShapes(levelPart);
 		}
 		GamePlayUI.instance.SetLevel();
 		GamePlayUI.instance.SetGoal();
@@ -77,8 +77,8 @@ public class GameManager : MonoBehaviour {
 	}
 
 	internal void InitHelp() {
-		GameObject tempLevelPart = (GameObject) Instantiate(tempLevel[0], Vector3.zero, Quaternion.identity);
-		AddShapes(tempLevelPart);
+		GameObject levelPart = (GameObject) Instantiate(tempLevel[0], Vector3.zero, Quaternion.identity);
+		AddShapes(levelPart);
 		GamePlayUI.instance.SetLevel();
 		GamePlayUI.instance.SetGoal();
 		GamePlayUI.instance.SetShot();
@@ -87,8 +87,8 @@ public class GameManager : MonoBehaviour {
 	/// <summary>
 	/// Registers the level's GREEN, RED and YELLOW shapes; the green ones make up TOTAL_AREA.
 	/// </summary>
-	void AddShapes(GameObject tempLevelPart) {
-		foreach(Transform shape in tempLevelPart.transform) {
+	void AddShapes(GameObject levelPart) {
+		foreach(Transform shape in levelPart.transform) {
 			if(shape.tag.Equals("GREEN") || shape.tag.Equals("RED") || shape.tag.Equals("YELLOW")) {
 				listShape.Add(shape);
 			}
@@ -105,9 +105,9 @@ public class GameManager : MonoBehaviour {
 	internal float AreaOfPolygon(Transform obj) {
 		float area = 0.0f;
 		Vector2 p1, p2;
-		PolygonCollider2D v = obj.GetComponent<PolygonCollider2D>();
+		PolygonCollider2D collider = obj.GetComponent<PolygonCollider2D>();
 
-		Vector2[] vertices = v.points;
+		Vector2[] vertices = collider.points;
 		for(int i = 0; i < vertices.Length; i++) {
 			p1 = vertices[i];
 			p2 = vertices[(i + 1) % vertices.Length];
@@ -123,10 +123,10 @@ public class GameManager : MonoBehaviour {
 
 		if(Constant.GAME_STATUS == Constant.STATUS_START) {
 			// maxTime is the cut effect's travel time in seconds, 0.2 once a cut is set.
-			tempTime = tempTime + Time.deltaTime / maxTime;
-			tempCutEffect.transform.position = Vector3.Lerp(startPos, endPos, tempTime);
+			cutProgress = cutProgress + Time.deltaTime / maxTime;
+			tempCutEffect.transform.position = Vector3.Lerp(startPos, endPos, cutProgress);
 			// Lerp clamps at t = 1, where the effect has arrived; it hides 0.2 s after arriving.
-			if(tempTime >= 1f) {
+			if(cutProgress >= 1f) {
 				Invoke("OffCut", 0.2f);
 			}
 			CheckLevelFailed();
@@ -140,7 +140,7 @@ public class GameManager : MonoBehaviour {
 	internal void SetCutEffect(Vector3 start, Vector3 end) {
 		// A new cut cancels a pending hide from the previous one.
 		CancelInvoke("OffCut");
-		tempTime = 0f;
+		cutProgress = 0f;
 		startPos = start;
 		maxTime = 0.2f;
 		endPos = end;
@@ -179,10 +179,10 @@ public class GameManager : MonoBehaviour {
 			return false;
 		}
 		for(int i = 0; i < listShape.Count; i++){
-			Transform temp = (Transform) listShape[i];
+			Transform shape = (Transform) listShape[i];
 
-			if(temp != null) {
-				total = (int) Mathf.Abs(temp.GetComponent<Rigidbody2D>().velocity.x) + (int) Mathf.Abs(temp.GetComponent<Rigidbody2D>().velocity.y);
+			if(shape != null) {
+				total = (int) Mathf.Abs(shape.GetComponent<Rigidbody2D>().velocity.x) + (int) Mathf.Abs(shape.GetComponent<Rigidbody2D>().velocity.y);
 				if(total > 0) {
 					result = false;
 				}

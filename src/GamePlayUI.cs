@@ -154,24 +154,24 @@ public class GamePlayUI : MonoBehaviour {
 	}
 
 	void ScoreLogic() {
-		float calc = Constant.SHOT_MAX - Constant.SHOT_USE;
+		float shotsLeft = Constant.SHOT_MAX - Constant.SHOT_USE;
 		// Stars from unused shots: 2 of 4 left is 50 percent, 3 stars; 1 of 4 is 25, 2 stars; none
 		// left is 1 star.
-		float percent = (calc * 100f) / Constant.SHOT_MAX;
-		int start = 1;
+		float percent = (shotsLeft * 100f) / Constant.SHOT_MAX;
+		int star = 1;
 		if(percent >= 50f && percent < 100f) {
-			start = 3;
+			star = 3;
 		}
 		else if(percent >= 25f && percent < 50f) {
-			start = 2;
+			star = 2;
 		}
 		else {
-			start = 1;
+			star = 1;
 		}
-		StartCoroutine(StarLogic(start));
+		StartCoroutine(StarLogic(star));
 		// Unlocks the next index, even past the last level.
 		UserRecord.SetLock(Constant.CURRENT_LEVEL + 1, 1);
-		UserRecord.SetStar(Constant.CURRENT_LEVEL, start);
+		UserRecord.SetStar(Constant.CURRENT_LEVEL, star);
 	}
 
 	IEnumerator StarLogic(int max) {

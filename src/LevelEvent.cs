@@ -24,38 +24,38 @@ public class LevelEvent : MonoBehaviour {
 	/*--------PRIVATE METHODS--------*/
 	private void Init() {
 		// Leaves CURRENT_LEVEL at the highest unlocked index, which picks the page to open on.
-		Transform temp = null;
+		Transform levelButton = null;
 		int star = 0;
 		for(int i = 0; i < tempLevel.Length; i++) {
-			temp = tempLevel[i];
+			levelButton = tempLevel[i];
 			// Lock value 0 means locked: shows the lock, blanks the number and disables the
 			// button.
 			if(UserRecord.GetLock(i) == 0) {
-				temp.GetChild(0).gameObject.SetActive(true);
-				temp.GetChild(4).GetComponent<Text>().text = string.Empty;
-				temp.GetComponent<Button>().enabled = false;
+				levelButton.GetChild(0).gameObject.SetActive(true);
+				levelButton.GetChild(4).GetComponent<Text>().text = string.Empty;
+				levelButton.GetComponent<Button>().enabled = false;
 			}
 			else {
 				Constant.CURRENT_LEVEL = i;
-				temp.GetChild(0).gameObject.SetActive(false);
+				levelButton.GetChild(0).gameObject.SetActive(false);
 				star = UserRecord.GetStar(i);
 				// Children 1 to 3 are star slots; any other count keeps the default sprites.
 				switch(star) {
 					case 1:
-						temp.GetChild(1).GetComponent<Image>().sprite = spriteStar;
+						levelButton.GetChild(1).GetComponent<Image>().sprite = spriteStar;
 						break;
 					case 2:
-						temp.GetChild(1).GetComponent<Image>().sprite = spriteStar;
-						temp.GetChild(2).GetComponent<Image>().sprite = spriteStar;
+						levelButton.GetChild(1).GetComponent<Image>().sprite = spriteStar;
+						levelButton.GetChild(2).GetComponent<Image>().sprite = spriteStar;
 						break;
 					case 3:
-						temp.GetChild(1).GetComponent<Image>().sprite = spriteStar;
-						temp.GetChild(2).GetComponent<Image>().sprite = spriteStar;
-						temp.GetChild(3).GetComponent<Image>().sprite = spriteStar;
+						levelButton.GetChild(1).GetComponent<Image>().sprite = spriteStar;
+						levelButton.GetChild(2).GetComponent<Image>().sprite = spriteStar;
+						levelButton.GetChild(3).GetComponent<Image>().sprite = spriteStar;
 						break;
 				}
-				temp.GetChild(4).GetComponent<Text>().text = (i + 1).ToString("00");
-				temp.GetComponent<Button>().enabled = true;
+				levelButton.GetChild(4).GetComponent<Text>().text = (i + 1).ToString("00");
+				levelButton.GetComponent<Button>().enabled = true;
 			}
 		}
 	}
