@@ -148,13 +148,11 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void CheckLevelFailed() {
-		bool check = false;
 		if(Constant.GOAL_ACHIEVED < Constant.GOAL_MAX) {
 			// Loss is only judged after the last shot, once shapes stay still for 2 seconds in a
 			// row.
 			if(Constant.SHOT_USE == Constant.SHOT_MAX) {
-				check = CheckMovement();
-				if(check) {
+				if(CheckMovement()) {
 					waitTime = waitTime + Time.deltaTime;
 				}
 				else {
